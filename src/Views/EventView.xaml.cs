@@ -1,139 +1,173 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Documents;
 using System.Windows.Input;
+using System.Windows.Media;
+
+using MyChurchManager;
 using MyChurchManager.Tools;
-using NDatabase.Api.Query;
 using MyChurchManager.Controller;
 using MyChurchManager.Model;
-
 
 namespace MyChurchManager.Views
 {
     /// <summary>
-    /// Interaction logic for CalendarView.xaml
+    /// Interaction logic for EventView.xaml
     /// </summary>
-    public partial class EventListView : Window
+    public partial class EventView : Window
     {
-        private List<Model.Event> events = new List<Event>();
+        /// <summary>
+        /// Placeholder for Create mode. Every field is overwritten from the controls before it is
+        /// saved, so these initial values only fill the object until then.
+        /// </summary>
+        private MyChurchManager.Model.Event _event = new MyChurchManager.Model.Event("", "", "", "01.01.2000", "02.01.2000", "");
+        WindowControlMode _winMode;
 
-        public EventListView()
+        public EventView(MyChurchManager.Model.Event event_, WindowControlMode winMode)
         {
-            this.InitializeComponent();
-            this.PreviewKeyDown += HandleEsc;
+            // set language
+            InitializeComponent();
+            // A preview handler runs before the focused child control sees the key, so Escape
+            // closes the window even while a text box or picker has focus.
+            this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
-            Window buffer = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref buffer, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            // SetWindowLanguage takes the window by ref, which needs a local variable because this
+            // cannot be passed by ref.
+            Window dialog = this;
+            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref dialog, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
 
-
-            // Setting the index fires SelectionChanged, which already refreshes; the call below
-            // refreshes a second time.
-            cboViewMode.SelectedIndex = 0;
+            _winMode = winMode;
+            if (event_ != null)
+            {
+                _event = event_;
+                txtTitle.Text = event_.Title;
+                txtLocation.Text = event_.Location;
+                txtDescription.Text = event_.Description;
+                // Times are stored as strings and DateTime.Parse reads them with the current
+                // culture. The stored text must therefore be in a form that culture can parse, as
+                // the picker Text saved in btnOk_Click is.
+                dtFrom.Value = DateTime.Parse(event_.FromDateTime);
+                dtTill.Value = DateTime.Parse(event_.TillDateTime);
+                // The colour is stored as text and converted back to a Color for the picker; text
+                // ColorConverter cannot read throws here.
+                colColor.SelectedColor = (Color)ColorConverter.ConvertFromString(event_.Color);
+            }
+            // aktualisiere die Ansicht
             RefreshView();
         }
 
-        void RefreshView()
-        {
-            DateTime SelectedDate;
-
-            // A null SelectedDate turns into an empty string, so with no selection the displayed
-            // month's date is used instead.
-            if (!calCalendar.SelectedDate.ToString().Equals(""))
-            {
-                DateTime.TryParse(calCalendar.SelectedDate.ToString(), out SelectedDate);
-            }
-            else
-            {
-                SelectedDate = calCalendar.DisplayDate;
-            }
-
-            events.Clear();
-            // The mode is found by comparing the item text with the localized resources, so the
-            // ComboBox items and the day_view, week_view and month_view keys must stay in step.
-            String ViewMode = ((ComboBoxItem)cboViewMode.SelectedItem).Content.ToString();
-            if (ViewMode.Equals((string)FindResource("day_view")))
-            {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfDay(SelectedDate);
-            }
-            else if (ViewMode.Equals((string)FindResource("week_view")))
-            {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfWeek(SelectedDate);
-            }
-            else if (ViewMode.Equals((string)FindResource("month_view")))
-            {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfMonth(SelectedDate);
-            }
-
-            // Rows are grouped by the Event start-date property, so events of the same date appear
-            // under one header.
-            ListCollectionView members = new ListCollectionView(events);
-            members.GroupDescriptions.Add(new PropertyGroupDescription(Event.GetFromDatePropertyName));
-
-            datEvents.ItemsSource = members;
-            datEvents.Items.Refresh();
-
-        }
-
-        private void HandleEsc(object sender, KeyEventArgs e)
+        void HandleEsc(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Escape)
-            {
                 this.Close();
+
+        }
+
+        private void ActivateEditMode()
+        {
+            Thickness borderVisibility = new Thickness(1);
+
+            this.btnEdit.Visibility = Visibility.Collapsed;
+
+            this.txtTitle.IsReadOnly = false;
+            this.txtTitle.BorderThickness = borderVisibility;
+
+            this.txtLocation.IsReadOnly = false;
+            this.txtLocation.BorderThickness = borderVisibility;
+
+            this.txtDescription.IsReadOnly = false;
+            this.txtDescription.BorderThickness = borderVisibility;
+
+            this.dtFrom.IsEnabled = true;
+            this.dtFrom.BorderThickness = borderVisibility;
+
+            this.dtTill.IsEnabled = true;
+            this.dtTill.BorderThickness = borderVisibility;
+
+            this.colColor.IsEnabled = true;
+            this.colColor.BorderThickness = borderVisibility;
+        }
+
+        /// <summary>
+        /// aktualisiere die Ansicht
+        /// </summary>
+        private void RefreshView()
+        {
+            // Show leaves every control read-only. Edit and Create unlock them through
+            // ActivateEditMode. Create also hides the Edit button, since switching modes there has
+            // no meaning.
+            switch (_winMode)
+            {
+                case WindowControlMode.Show:
+                    this.Title = (string)FindResource("event") + _event.Title;
+                    break;
+                case WindowControlMode.Edit:
+                    this.Title = (string)FindResource("event_edit");
+                    ActivateEditMode();
+                    break;
+                case WindowControlMode.Create:
+                    this.Title = (string)FindResource("event_new");
+                    this.btnEdit.Visibility = Visibility.Collapsed;
+                    ActivateEditMode();
+                    break;
             }
         }
 
-        private void datEvents_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (datEvents.SelectedIndex > -1)
+            this.Close();
+        }
+
+        private void btnEdit_Click(object sender, RoutedEventArgs e)
+        {
+            // Switching to Edit reuses RefreshView so the title and the unlocked controls change
+            // together.
+            _winMode = WindowControlMode.Edit;
+            this.RefreshView();
+        }
+
+        private void btnOk_Click(object sender, RoutedEventArgs e)
+        {
+            // A start later than the end is refused and the window stays open. Equal start and end
+            // times pass.
+            if (this.dtFrom.Value > this.dtTill.Value)
+                MessageBox.Show((string)FindResource("msg_bad_event"), (string)FindResource("msg_bad_event_title"), MessageBoxButton.OK, MessageBoxImage.Hand);
+            else
             {
-                EventView view = new EventView((Event)datEvents.SelectedItem, WindowControlMode.Show);
-                view.Show();
-            }
-        }
 
-        private void calCalendar_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
-        {
-            RefreshView();
-        }
-
-        private void calCalendar_DisplayDateChanged(object sender, CalendarDateChangedEventArgs e)
-        {
-            RefreshView();
-        }
-
-        private void cboViewMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            RefreshView();
-        }
-
-        private void btnNewEvent_Click(object sender, RoutedEventArgs e)
-        {
-            EventView view = new EventView(null, WindowControlMode.Create);
-            view.ShowDialog();
-            RefreshView();
-        }
-
-        private void btnRemoveEvent_Click(object sender, RoutedEventArgs e)
-        {
-            // The confirmation box only appears when a row is selected, because && stops at the
-            // first false test.
-            if ((datEvents.SelectedIndex > -1) && (MessageBox.Show((string)this.FindResource("msg_del_event"), (string)this.FindResource("msg_del_event_title"), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes))
-            {
-                SingletonBase<DatabaseCtrl>.Instance.RemoveEvent((Event)datEvents.SelectedItem);
-                RefreshView();
-            }
-        }
-
-        private void btnEditEvent_Click(object sender, RoutedEventArgs e)
-        {
-            if (datEvents.SelectedIndex > -1)
-            {
-                // Opened without a dialog, so the list is not refreshed after the edit.
-                EventView view = new EventView((Event)datEvents.SelectedItem, WindowControlMode.Edit);
-                view.Show();
+                switch (_winMode)
+                {
+                    case WindowControlMode.Show:
+                        Close();
+                        break;
+                    case WindowControlMode.Edit:
+                        _event.Title = txtTitle.Text;
+                        _event.Description = txtDescription.Text;
+                        _event.Location = txtLocation.Text;
+                        // The pickers' display Text is stored, the same string the constructor
+                        // later hands to DateTime.Parse.
+                        _event.FromDateTime = dtFrom.Text;
+                        _event.TillDateTime = dtTill.Text;
+                        _event.Color = colColor.SelectedColorText;
+                        SingletonBase<DatabaseCtrl>.Instance.SaveEvent(_event);
+                        Close();
+                        break;
+                    case WindowControlMode.Create:
+                        // Without a title nothing is saved and the window stays open, with no
+                        // message shown.
+                        if (txtTitle.Text.Length > 0)
+                        {
+                            _event.Title = txtTitle.Text;
+                            _event.Description = txtDescription.Text;
+                            _event.Location = txtLocation.Text;
+                            _event.FromDateTime = dtFrom.Text;
+                            _event.TillDateTime = dtTill.Text;
+                            _event.Color = colColor.SelectedColorText;
+                            SingletonBase<DatabaseCtrl>.Instance.SaveEvent(_event);
+                            Close();
+                        }
+                        break;
+                }
             }
         }
     }
