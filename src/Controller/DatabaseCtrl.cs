@@ -216,9 +216,9 @@ namespace MyChurchManager.Controller
                         group.CopyTo(tempGroup);
 
                         // query now all person objects
-                        var queryPerson = odb.Query<Person>();
                         foreach (var member in group.GroupMembers)
                         {
+                            var queryPerson = odb.Query<Person>();
                             queryPerson.Descend("ID").Constrain(member.GetID()).Equal();
                             // First() throws if a member's ID is not in the database, and the
                             // group is then not stored.
@@ -232,7 +232,6 @@ namespace MyChurchManager.Controller
                     {
                         // create a new group with all members
                         // query now all person objects
-                        var queryPerson = odb.Query<Person>();
                         // A new Group is built instead of storing the argument directly, so that
                         // its members can be the persons loaded in this session.
                         Group tempGroup = new Group(group.Name, group.Description);
@@ -240,6 +239,7 @@ namespace MyChurchManager.Controller
 
                         foreach (var member in group.GroupMembers)
                         {
+                            var queryPerson = odb.Query<Person>();
                             queryPerson.Descend("ID").Constrain(member.GetID()).Equal();
                             var person = queryPerson.Execute<Person>().ToList().First();
                             tempGroup.AddMember(person);
@@ -330,9 +330,9 @@ namespace MyChurchManager.Controller
                         family.CopyTo(tempFamily);
 
                         // query now all person objects
-                        var queryPerson = odb.Query<Person>();
                         foreach (var member in family.FamilyMembers)
                         {
+                            var queryPerson = odb.Query<Person>();
                             queryPerson.Descend("ID").Constrain(member.GetID()).Equal();
                             var person = queryPerson.Execute<Person>().ToList().First();
                             tempFamily.AddMember(person);
@@ -344,7 +344,6 @@ namespace MyChurchManager.Controller
                     {
                         // create a new family with all members
                         // query now all person objects
-                        var queryPerson = odb.Query<Person>();
                         // A new Family is built instead of storing the argument directly, so that
                         // its members reference the persons loaded in this session.
                         Family tempFamily = new Family(	family.Familyname, 
@@ -359,6 +358,7 @@ namespace MyChurchManager.Controller
 
                         foreach (var member in family.FamilyMembers)
                         {
+                            var queryPerson = odb.Query<Person>();
                             queryPerson.Descend("ID").Constrain(member.GetID()).Equal();
                             var person = queryPerson.Execute<Person>().ToList().First();
                             tempFamily.AddMember(person);
@@ -529,7 +529,6 @@ namespace MyChurchManager.Controller
 
                 using (odb = OdbFactory.Open(ConfigurationCtrl.Instance.parameters.DbFile))
                 {
-                    var query = odb.Query<Person>();
                     // i counts days that had at least one birthday, not persons. One day with
                     // three birthdays adds three entries to bdList but only 1 to i.
                     while (i < cntEntries)
@@ -547,6 +546,7 @@ namespace MyChurchManager.Controller
                         // pattern. This relies on the stored Birthday string starting in day.month
                         // order.
                         searchStr = string.Format("{0:dd.MM}", day);
+                        var query = odb.Query<Person>();
                         query.Descend(Person.GetBirthdayPropertyName).Constrain(searchStr + "%").Like();
                         var persons = query.Execute<Person>().ToList();
 
