@@ -16,7 +16,7 @@ namespace MyChurchManager.Views
     {
         /// <summary>
         /// Blank family for Create mode. Create saves a separately built Family from the text
-        /// boxes, not this instance.
+        /// boxes, with the members picked into this instance.
         /// </summary>
         private Model.Family _family = new Family("", "", "", "", "", "", "", "");
         private WindowControlMode _winMode;
@@ -154,6 +154,7 @@ namespace MyChurchManager.Views
                                                 txtCity.Text,
                                                 txtZip.Text,
                                                 txtRemark.Text);
+                          foreach (Person member in _family.FamilyMembers) newFamily.AddMember(member);
 
                           SingletonBase<DatabaseCtrl>.Instance.SaveFamily(newFamily);
                           Close();

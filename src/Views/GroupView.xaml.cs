@@ -21,7 +21,7 @@ namespace MyChurchManager.Views
 
         /// <summary>
         /// A null group opens the window on the empty placeholder; in Create mode the group saved
-        /// is always built from the text boxes, never this instance.
+        /// is built from the text boxes and gets the members picked into this instance.
         /// </summary>
         public GroupView(Group group, WindowControlMode winMode)
         {
@@ -145,9 +145,10 @@ namespace MyChurchManager.Views
                         // stays open.
                         if (txtGroupname.Text.Length > 0)
                         {
-                            // Members picked while creating were added to _group, not to this new
-                            // instance, so they are not part of what is saved here.
+                            // Members picked while creating were added to _group, so they are
+                            // handed on to the new instance that is saved.
                             Group p = new Group(txtGroupname.Text, txtDescription.Text);
+                            foreach (Person member in _group.GroupMembers) p.AddMember(member);
 
                             DatabaseCtrl.Instance.SaveGroup(p);
 
