@@ -246,6 +246,8 @@ namespace MyChurchManager.Views
         {
             if (datViewFamily.SelectedIndex > -1)
             {
+                FamilyView winFamily = new FamilyView((Family)datViewFamily.SelectedItem, WindowControlMode.Show);
+                winFamily.ShowDialog();
 
                 RefreshView();
             }
