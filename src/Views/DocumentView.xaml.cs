@@ -158,9 +158,9 @@ namespace MyChurchManager.Views
                     // the window stays open.
                     if ((txtTitle.Text.Length > 0) && (txtFile.Text.Length>0))
                     {
-                        // Only the short name from txtFile goes into the document; fullFilePath is
-                        // not passed here.
-                        Document newDoc = new Document(txtTitle.Text, txtDescription.Text, txtCategory.Text, txtTags.Text, txtFile.Text, DateTime.Now, txtType.Text);
+                        // The full path from Browse goes into the document, so the file can be
+                        // read from any folder.
+                        Document newDoc = new Document(txtTitle.Text, txtDescription.Text, txtCategory.Text, txtTags.Text, fullFilePath, DateTime.Now, txtType.Text);
                         SingletonBase<DatabaseCtrl>.Instance.SaveDocument(newDoc, true);
                         Close();
                     }
@@ -190,10 +190,11 @@ namespace MyChurchManager.Views
 
         private void btnOpen_Click(object sender, RoutedEventArgs e)
         {
-            // The file is extracted to the temp folder under its stored name and then opened with
-            // the program Windows associates with it.
-            SingletonBase<DatabaseCtrl>.Instance.ExtractDocument(_doc, System.IO.Path.GetTempPath() + _doc.FileName);
-            Process.Start(System.IO.Path.GetTempPath() + _doc.FileName);
+            // The file is extracted to the temp folder under the name part of its stored path and
+            // then opened with the program Windows associates with it.
+            string tempFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(_doc.FileName));
+            SingletonBase<DatabaseCtrl>.Instance.ExtractDocument(_doc, tempFile);
+            Process.Start(tempFile);
         }
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
