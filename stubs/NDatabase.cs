@@ -92,7 +92,7 @@ namespace NDatabase
                 File.WriteAllText(_fileName, new JObject(_records.Select(r => new JProperty(r.Key.ToString(), r.Value))).ToString(Formatting.Indented));
         }
 
-        static IEnumerable<FieldInfo> Fields(Type type)
+        internal static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (; type != null && type != typeof(object); type = type.BaseType)
                 foreach (var field in type.GetFields(AllFields).Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType)))
@@ -259,9 +259,7 @@ namespace NDatabase.Api.Query
 
         public bool Holds(object candidate)
         {
-            FieldInfo field = null;
-            for (Type type = candidate.GetType(); field == null && type != null; type = type.BaseType)
-                field = type.GetField(_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            FieldInfo field = FileOdb.Fields(candidate.GetType()).FirstOrDefault(f => f.Name == _field);
             return field != null && _test(field.GetValue(candidate));
         }
     }
