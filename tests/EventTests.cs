@@ -25,13 +25,14 @@ namespace MyChurchManager.Tests
             Save("inDay", new DateTime(2026, 3, 11, 10, 0, 0), new DateTime(2026, 3, 11, 11, 0, 0));
             Save("covers", new DateTime(2026, 3, 8, 9, 0, 0), new DateTime(2026, 3, 20, 9, 0, 0));
             Save("endsInDay", new DateTime(2026, 2, 25, 9, 0, 0), new DateTime(2026, 3, 11, 12, 0, 0));
+            Save("endedBefore", new DateTime(2026, 3, 10, 9, 0, 0), new DateTime(2026, 3, 10, 10, 0, 0));
             Save("nextMidnight", new DateTime(2026, 3, 12), new DateTime(2026, 3, 12, 1, 0, 0));
             Save("monthEnd", new DateTime(2026, 3, 31, 23, 0, 0), new DateTime(2026, 4, 1, 1, 0, 0));
             Save("nextMonth", new DateTime(2026, 4, 1), new DateTime(2026, 4, 1, 1, 0, 0));
 
-            Assert.Equal(new[] { "covers", "inDay" }, Titles(Db.GetEventsOfDay(day)));
-            Assert.Equal(new[] { "covers", "inDay", "nextMidnight" }, Titles(Db.GetEventsOfWeek(day)));
-            Assert.Equal(new[] { "covers", "inDay", "monthEnd", "nextMidnight" }, Titles(Db.GetEventsOfMonth(day)));
+            Assert.Equal(new[] { "covers", "endsInDay", "inDay" }, Titles(Db.GetEventsOfDay(day)));
+            Assert.Equal(new[] { "covers", "endedBefore", "endsInDay", "inDay", "nextMidnight" }, Titles(Db.GetEventsOfWeek(day)));
+            Assert.Equal(new[] { "covers", "endedBefore", "endsInDay", "inDay", "monthEnd", "nextMidnight" }, Titles(Db.GetEventsOfMonth(day)));
         }
 
         [Fact]

@@ -33,8 +33,9 @@ namespace MyChurchManager.Tests
             Assert.Empty(Db.GetGroupsOfMember(people[2]));
 
             stored.RemoveMember(people[0].GetID());
+            stored.AddMember(people[2]);
             Db.SaveGroup(stored);
-            Assert.Equal(new[] { "Ben" }, Names(Db.GetGroups().Single().GroupMembers));
+            Assert.Equal(new[] { "Ben", "Clara" }, Names(Db.GetGroups().Single().GroupMembers));
             Assert.Empty(Db.GetGroupsOfMember(people[0]));
 
             Db.RemoveGroup(stored);
@@ -56,8 +57,9 @@ namespace MyChurchManager.Tests
             Assert.Empty(Db.GetFamiliesOfMember(people[2]));
 
             stored.RemoveMember(people[0].GetID());
+            stored.AddMember(people[2]);
             Db.SaveFamily(stored);
-            Assert.Equal(new[] { "Ben" }, Names(Db.GetFamilies().Single().FamilyMembers));
+            Assert.Equal(new[] { "Ben", "Clara" }, Names(Db.GetFamilies().Single().FamilyMembers));
             Assert.Empty(Db.GetFamiliesOfMember(people[0]));
 
             Db.RemoveFamily(stored);

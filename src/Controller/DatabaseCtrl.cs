@@ -442,10 +442,10 @@ namespace MyChurchManager.Controller
 				{
                     // Events are compared by their stored tick values, not by DateTime fields. An
                     // event matches if it starts inside the window, or if it starts before the
-                    // window and ends after its end.
+                    // window and ends after its start.
                     IQueryable<Event> q1 = odb.AsQueryable<Event>().Where(_event =>          // multiple selection of events that matches to
                         (_event.FromDateTimeTicks >= dayAt.Ticks && _event.FromDateTimeTicks < dNextDay.Ticks) ||    // start date (from) is in range
-                        (_event.FromDateTimeTicks < dayAt.Ticks && _event.TillDateTimeTicks > dNextDay.Ticks)		// or the event covers the range
+                        (_event.FromDateTimeTicks < dayAt.Ticks && _event.TillDateTimeTicks > dayAt.Ticks)		// or the event runs into the range
                     );
 
 					var eventList = q1.ToList<Event>();
@@ -473,7 +473,7 @@ namespace MyChurchManager.Controller
                     // This uses the same two rules as GetEventsOfDay, applied to the week window.
                     IQueryable<Event> q1 = odb.AsQueryable<Event>().Where(_event =>          // multiple selection of events that matches to
                         (_event.FromDateTimeTicks >= firstDay.Ticks && _event.FromDateTimeTicks < lastDay.Ticks) ||    // start date (from) is in range
-                        (_event.FromDateTimeTicks < firstDay.Ticks && _event.TillDateTimeTicks > lastDay.Ticks)		// or the event covers the range
+                        (_event.FromDateTimeTicks < firstDay.Ticks && _event.TillDateTimeTicks > firstDay.Ticks)		// or the event runs into the range
                     );
 
 					var eventList = q1.ToList<Event>();
@@ -499,10 +499,10 @@ namespace MyChurchManager.Controller
 
 				using(odb = OdbFactory.Open(ConfigurationCtrl.Instance.parameters.DbFile))
 				{
-					// Only the start tick is checked here. An event that starts in an earlier
-					// month is not returned, even if it runs into this month.
+					// This uses the same two rules as GetEventsOfDay, applied to the month window.
 					IQueryable<Event> q1 = odb.AsQueryable<Event>().Where(_event =>          // multiple selection of events that matches to
-						(_event.FromDateTimeTicks >= firstDay.Ticks && _event.FromDateTimeTicks < lastDay.Ticks)	// start date (from) is in range
+						(_event.FromDateTimeTicks >= firstDay.Ticks && _event.FromDateTimeTicks < lastDay.Ticks) ||	// start date (from) is in range
+						(_event.FromDateTimeTicks < firstDay.Ticks && _event.TillDateTimeTicks > firstDay.Ticks)		// or the event runs into the range
                     );
 
 					var eventList = q1.ToList<Event>();

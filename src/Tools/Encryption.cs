@@ -8,9 +8,7 @@ namespace MyChurchManager.Tools
         public static string GetMD5Hash(string TextToHash)
         {
             MD5 md5 = MD5.Create();
-            // ASCII turns every non-ASCII character, such as German umlauts, into '?', so names
-            // differing only in such characters hash the same.
-            byte[] textToHash = Encoding.ASCII.GetBytes(TextToHash);
+            byte[] textToHash = Encoding.UTF8.GetBytes(TextToHash);
             byte[] result = md5.ComputeHash(textToHash);
             StringBuilder builder = new StringBuilder();
             for (int i = 0; i < result.Length; i++)
