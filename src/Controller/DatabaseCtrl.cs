@@ -267,7 +267,7 @@ namespace MyChurchManager.Controller
                     var personList = query.Execute<Person>().ToList();
                     // This throws if the person is not stored. The loaded instance is needed
                     // because Contains compares against stored objects.
-                    var p = personList.ToList().First();
+                    var p = personList.First();
 
                     query = odb.Query<Group>();
                     // This selects groups whose member collection contains the loaded person.
@@ -293,7 +293,7 @@ namespace MyChurchManager.Controller
                     query.Descend("ID").Constrain(person.GetID()).Equal();
 
                     var personList = query.Execute<Person>().ToList();
-                    var p = personList.ToList().First();
+                    var p = personList.First();
 
                     query = odb.Query<Family>();
                     // This selects families whose member collection contains the loaded person.
@@ -436,7 +436,7 @@ namespace MyChurchManager.Controller
                 DateTime dayAt = DateTime.Parse(day.ToShortDateString());
                 // The window is half open: [dayAt, dNextDay). For example, for 5 March 14:30 it
                 // runs from 5 March 00:00 up to, but not including, 6 March 00:00.
-                DateTime dNextDay = new DateTime(dayAt.AddDays(1).Ticks);
+                DateTime dNextDay = dayAt.AddDays(1);
 
 				using(odb = OdbFactory.Open(ConfigurationCtrl.Instance.parameters.DbFile))
 				{
@@ -466,7 +466,7 @@ namespace MyChurchManager.Controller
                 // The week starts at the day that Time.GetFirstDayOfWeek returns. The window spans
                 // seven days from that point, with the end excluded.
                 DateTime firstDay = Time.GetFirstDayOfWeek(day);
-                DateTime lastDay = new DateTime(firstDay.AddDays(7).Ticks);
+                DateTime lastDay = firstDay.AddDays(7);
 
 				using(odb = OdbFactory.Open(ConfigurationCtrl.Instance.parameters.DbFile))
 				{
@@ -495,7 +495,7 @@ namespace MyChurchManager.Controller
 				// month. For example, for February 2024 that is 29 days, and 1 March is excluded.
 				DateTime firstDay = new DateTime(day.Year, day.Month, 1);
 				int daysInMonth = DateTime.DaysInMonth(day.Year, day.Month);
-				DateTime lastDay = new DateTime(firstDay.AddDays(daysInMonth).Ticks);
+				DateTime lastDay = firstDay.AddDays(daysInMonth);
 
 				using(odb = OdbFactory.Open(ConfigurationCtrl.Instance.parameters.DbFile))
 				{
@@ -520,7 +520,7 @@ namespace MyChurchManager.Controller
         {
             lock (dbLock)
             {
-                DateTime day = new DateTime(startDay.Ticks);
+                DateTime day = startDay;
                 List<Person> bdList = new List<Person>();
 
                 string searchStr = "";

@@ -25,15 +25,15 @@ namespace MyChurchManager.Controller
                     case "deutsch":
                         // The path is relative, so it resolves against the location of the
                         // window's XAML.
-                        dict.Source = new Uri(String.Format("..\\Resources\\Languages\\Deutsch.xaml"), UriKind.Relative);
+                        dict.Source = new Uri("..\\Resources\\Languages\\Deutsch.xaml", UriKind.Relative);
                         break;
                     case "english":
-                        dict.Source = new Uri(String.Format("..\\Resources\\Languages\\English.xaml"), UriKind.Relative);
+                        dict.Source = new Uri("..\\Resources\\Languages\\English.xaml", UriKind.Relative);
                         break;
                     // Any value other than "deutsch" or "english", including null, falls back to
                     // English.
                     default:
-                        dict.Source = new Uri(String.Format("..\\Resources\\Languages\\English.xaml"), UriKind.Relative);
+                        dict.Source = new Uri("..\\Resources\\Languages\\English.xaml", UriKind.Relative);
                         break;
                 }//switch(language)
                 window.Resources.MergedDictionaries.Add(dict);
