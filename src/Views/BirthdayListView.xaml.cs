@@ -24,9 +24,9 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += HandleEsc;
 
             Window buffer = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref buffer, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref buffer, ConfigurationCtrl.Instance.parameters.Language);
 
-            upEntries.Value = SingletonBase<ConfigurationCtrl>.Instance.parameters.BirthdayEntryCount;
+            upEntries.Value = ConfigurationCtrl.Instance.parameters.BirthdayEntryCount;
         }
 
         private void HandleEsc(object sender, KeyEventArgs e)
@@ -49,11 +49,11 @@ namespace MyChurchManager.Views
             // Clearing ItemsSource first forces the grid to rebind even when the returned list is
             // the same instance.
             datBirthdays.ItemsSource = null;
-            datBirthdays.ItemsSource = SingletonBase<DatabaseCtrl>.Instance.GetBirthdayList(DateTime.Now, upEntries.Value.Value);
+            datBirthdays.ItemsSource = DatabaseCtrl.Instance.GetBirthdayList(DateTime.Now, upEntries.Value.Value);
             datBirthdays.Items.Refresh();
             // The chosen count is saved on every change, so the next window opens with it.
-            SingletonBase<ConfigurationCtrl>.Instance.parameters.BirthdayEntryCount = upEntries.Value.Value;
-            SingletonBase<ConfigurationCtrl>.Instance.SaveConfig();
+            ConfigurationCtrl.Instance.parameters.BirthdayEntryCount = upEntries.Value.Value;
+            ConfigurationCtrl.Instance.SaveConfig();
         }
 
         private void upEntries_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)

@@ -26,7 +26,7 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += HandleEsc;
 
             Window buffer = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref buffer, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref buffer, ConfigurationCtrl.Instance.parameters.Language);
 
 
             // Setting the index fires SelectionChanged, which already refreshes; the call below
@@ -56,15 +56,15 @@ namespace MyChurchManager.Views
             String ViewMode = ((ComboBoxItem)cboViewMode.SelectedItem).Content.ToString();
             if (ViewMode.Equals((string)FindResource("day_view")))
             {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfDay(SelectedDate);
+                events = DatabaseCtrl.Instance.GetEventsOfDay(SelectedDate);
             }
             else if (ViewMode.Equals((string)FindResource("week_view")))
             {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfWeek(SelectedDate);
+                events = DatabaseCtrl.Instance.GetEventsOfWeek(SelectedDate);
             }
             else if (ViewMode.Equals((string)FindResource("month_view")))
             {
-                events = SingletonBase<DatabaseCtrl>.Instance.GetEventsOfMonth(SelectedDate);
+                events = DatabaseCtrl.Instance.GetEventsOfMonth(SelectedDate);
             }
 
             // Rows are grouped by the Event start-date property, so events of the same date appear
@@ -122,7 +122,7 @@ namespace MyChurchManager.Views
             // first false test.
             if ((datEvents.SelectedIndex > -1) && (MessageBox.Show((string)this.FindResource("msg_del_event"), (string)this.FindResource("msg_del_event_title"), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes))
             {
-                SingletonBase<DatabaseCtrl>.Instance.RemoveEvent((Event)datEvents.SelectedItem);
+                DatabaseCtrl.Instance.RemoveEvent((Event)datEvents.SelectedItem);
                 RefreshView();
             }
         }

@@ -19,7 +19,7 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += HandleEsc;
 
             Window buffer = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref buffer, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref buffer, ConfigurationCtrl.Instance.parameters.Language);
 
             RefreshView();
         }
@@ -38,7 +38,7 @@ namespace MyChurchManager.Views
         /// </summary>
         void RefreshView()
         {
-            datView.ItemsSource = SingletonBase<DatabaseCtrl>.Instance.GetDocuments();
+            datView.ItemsSource = DatabaseCtrl.Instance.GetDocuments();
             datView.Items.Refresh();
         }
 
@@ -55,7 +55,7 @@ namespace MyChurchManager.Views
             if ((datView.SelectedIndex > -1) && (MessageBox.Show((string)this.FindResource("msg_del_doc"), (string)this.FindResource("msg_del_doc_title"),MessageBoxButton.YesNo,MessageBoxImage.Question) == MessageBoxResult.Yes))
             {
                 // Deletion runs only after a row is selected and the user confirms with Yes.
-                SingletonBase<DatabaseCtrl>.Instance.RemoveDocument((Document)datView.SelectedItem);
+                DatabaseCtrl.Instance.RemoveDocument((Document)datView.SelectedItem);
                 RefreshView();
             }
         }

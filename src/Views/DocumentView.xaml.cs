@@ -36,7 +36,7 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += HandleEsc;
 
             Window buffer = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref buffer, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref buffer, ConfigurationCtrl.Instance.parameters.Language);
 
             _winMode = winMode;
             
@@ -149,7 +149,7 @@ namespace MyChurchManager.Views
 
                     // fileChanged tells the save whether to store the file again; it is true only
                     // after a Browse.
-                    SingletonBase<DatabaseCtrl>.Instance.SaveDocument(_doc, fileChanged);
+                    DatabaseCtrl.Instance.SaveDocument(_doc, fileChanged);
 
                     Close();
                     break;
@@ -161,7 +161,7 @@ namespace MyChurchManager.Views
                         // The full path from Browse goes into the document, so the file can be
                         // read from any folder.
                         Document newDoc = new Document(txtTitle.Text, txtDescription.Text, txtCategory.Text, txtTags.Text, fullFilePath, DateTime.Now, txtType.Text);
-                        SingletonBase<DatabaseCtrl>.Instance.SaveDocument(newDoc, true);
+                        DatabaseCtrl.Instance.SaveDocument(newDoc, true);
                         Close();
                     }
                     break;
@@ -193,7 +193,7 @@ namespace MyChurchManager.Views
             // The file is extracted to the temp folder under the name part of its stored path and
             // then opened with the program Windows associates with it.
             string tempFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(_doc.FileName));
-            SingletonBase<DatabaseCtrl>.Instance.ExtractDocument(_doc, tempFile);
+            DatabaseCtrl.Instance.ExtractDocument(_doc, tempFile);
             Process.Start(tempFile);
         }
 
@@ -213,7 +213,7 @@ namespace MyChurchManager.Views
             // Get the selected file name 
             if (result == true)
             {
-                SingletonBase<DatabaseCtrl>.Instance.ExtractDocument(_doc, saveDoc.FileName);
+                DatabaseCtrl.Instance.ExtractDocument(_doc, saveDoc.FileName);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace MyChurchManager.Views
             // SetWindowLanguage takes the window by ref, which needs a local variable because this
             // cannot be passed by ref.
             Window dialog = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref dialog, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref dialog, ConfigurationCtrl.Instance.parameters.Language);
 
             _winMode = winMode;
             if (event_ != null)
@@ -149,7 +149,7 @@ namespace MyChurchManager.Views
                         _event.FromDateTime = dtFrom.Text;
                         _event.TillDateTime = dtTill.Text;
                         _event.Color = colColor.SelectedColorText;
-                        SingletonBase<DatabaseCtrl>.Instance.SaveEvent(_event);
+                        DatabaseCtrl.Instance.SaveEvent(_event);
                         Close();
                         break;
                     case WindowControlMode.Create:
@@ -163,7 +163,7 @@ namespace MyChurchManager.Views
                             _event.FromDateTime = dtFrom.Text;
                             _event.TillDateTime = dtTill.Text;
                             _event.Color = colColor.SelectedColorText;
-                            SingletonBase<DatabaseCtrl>.Instance.SaveEvent(_event);
+                            DatabaseCtrl.Instance.SaveEvent(_event);
                             Close();
                         }
                         break;

@@ -20,7 +20,7 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
             Window dialog = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref dialog, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref dialog, ConfigurationCtrl.Instance.parameters.Language);
 
             RefreshView();
         }
@@ -36,7 +36,7 @@ namespace MyChurchManager.Views
         {
             // Reloads the full list from the database each time, so families saved or removed
             // elsewhere appear.
-            datView.ItemsSource = SingletonBase<DatabaseCtrl>.Instance.GetFamilies();
+            datView.ItemsSource = DatabaseCtrl.Instance.GetFamilies();
             datView.Items.Refresh();
         }
 
@@ -59,7 +59,7 @@ namespace MyChurchManager.Views
                 if (res == MessageBoxResult.Yes)
                 {
                     // The cast holds because ItemsSource comes from GetFamilies.
-                    SingletonBase<DatabaseCtrl>.Instance.RemoveFamily((Model.Family)datView.SelectedItem);
+                    DatabaseCtrl.Instance.RemoveFamily((Model.Family)datView.SelectedItem);
                     RefreshView();
                 }
             }

@@ -31,7 +31,7 @@ namespace MyChurchManager.Views
             // SetWindowLanguage takes the window by ref, which needs a local variable because this
             // cannot be passed by ref.
             Window dialog = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref dialog, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref dialog, ConfigurationCtrl.Instance.parameters.Language);
 
             _winMode = winMode;
             if (family != null)
@@ -136,7 +136,7 @@ namespace MyChurchManager.Views
                     _family.Remark = txtRemark.Text;
                     _family.Street = txtStreet.Text;
                     _family.ZIP = txtZip.Text;
-                    SingletonBase<DatabaseCtrl>.Instance.SaveFamily(_family);
+                    DatabaseCtrl.Instance.SaveFamily(_family);
                     Close();
                     break;
                 case WindowControlMode.Create:
@@ -156,7 +156,7 @@ namespace MyChurchManager.Views
                                                 txtRemark.Text);
                           foreach (Person member in _family.FamilyMembers) newFamily.AddMember(member);
 
-                          SingletonBase<DatabaseCtrl>.Instance.SaveFamily(newFamily);
+                          DatabaseCtrl.Instance.SaveFamily(newFamily);
                           Close();
                     }
                     break;

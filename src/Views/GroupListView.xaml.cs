@@ -20,7 +20,7 @@ namespace MyChurchManager.Views
             this.PreviewKeyDown += new KeyEventHandler(HandleEsc);
 
             Window dialog = this;
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref dialog, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref dialog, ConfigurationCtrl.Instance.parameters.Language);
 
             // Fills the grid at once, so the window opens showing the current groups.
             RefreshView();
@@ -36,7 +36,7 @@ namespace MyChurchManager.Views
         private void RefreshView()
         {
             // Reloads all groups from the database, so changes saved by the dialogs appear.
-            datView.ItemsSource = SingletonBase<DatabaseCtrl>.Instance.GetGroups();
+            datView.ItemsSource = DatabaseCtrl.Instance.GetGroups();
             datView.Items.Refresh();
         }
 
@@ -59,7 +59,7 @@ namespace MyChurchManager.Views
                 if (res == MessageBoxResult.Yes)
                 {
                     // The cast holds because ItemsSource comes from GetGroups.
-                    SingletonBase<DatabaseCtrl>.Instance.RemoveGroup((Group)datView.SelectedItem);
+                    DatabaseCtrl.Instance.RemoveGroup((Group)datView.SelectedItem);
                     RefreshView();
                 }
             }

@@ -18,7 +18,7 @@ namespace MyChurchManager.Views
             // Check, which language should be used:
             Window wnd = this;
             // The wnd local is needed because this cannot be passed by ref.
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref wnd, SingletonBase<ConfigurationCtrl>.Instance.parameters.Language);
+            LanguageCtrl.Instance.SetWindowLanguage(ref wnd, ConfigurationCtrl.Instance.parameters.Language);
 
             //Refresh Table
             RefreshView();
@@ -32,7 +32,7 @@ namespace MyChurchManager.Views
         }
         private void RefreshView()
         {
-            datView.ItemsSource = SingletonBase<DatabaseCtrl>.Instance.GetPeople();
+            datView.ItemsSource = DatabaseCtrl.Instance.GetPeople();
             datView.Items.Refresh();
         }
         private void btnAddPerson_Click(object sender, RoutedEventArgs e)
@@ -55,7 +55,7 @@ namespace MyChurchManager.Views
             {
                 // The selected item is cast to Person, so the grid must be bound to Person
                 // objects.
-                SingletonBase<DatabaseCtrl>.Instance.RemovePerson((Person)datView.SelectedItem);
+                DatabaseCtrl.Instance.RemovePerson((Person)datView.SelectedItem);
 
                 RefreshView();
             }

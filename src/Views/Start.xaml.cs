@@ -17,7 +17,7 @@ namespace MyChurchManager
             Window wnd = this;
             // The start screen is always English; the configured language applies only in the list
             // windows.
-            SingletonBase<LanguageCtrl>.Instance.SetWindowLanguage(ref wnd, "english");
+            LanguageCtrl.Instance.SetWindowLanguage(ref wnd, "english");
         }
 
         /// <summary>
