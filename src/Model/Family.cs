@@ -154,11 +154,11 @@ namespace MyChurchManager.Model
         /// </summary>
         public void RemoveMember(String ID)
         {
-            foreach (Person tmpPersonInSingleGroup in _familyMembers)
+            foreach (Person tmpPersonInFamily in _familyMembers)
             {
-                if (tmpPersonInSingleGroup.GetID().Equals(ID))
+                if (tmpPersonInFamily.GetID().Equals(ID))
                 {
-                    _familyMembers.Remove(tmpPersonInSingleGroup);
+                    _familyMembers.Remove(tmpPersonInFamily);
                     break;
                 }
             }

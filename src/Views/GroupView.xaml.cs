@@ -147,10 +147,10 @@ namespace MyChurchManager.Views
                         {
                             // Members picked while creating were added to _group, so they are
                             // handed on to the new instance that is saved.
-                            Group p = new Group(txtGroupname.Text, txtDescription.Text);
-                            foreach (Person member in _group.GroupMembers) p.AddMember(member);
+                            Group newGroup = new Group(txtGroupname.Text, txtDescription.Text);
+                            foreach (Person member in _group.GroupMembers) newGroup.AddMember(member);
 
-                            DatabaseCtrl.Instance.SaveGroup(p);
+                            DatabaseCtrl.Instance.SaveGroup(newGroup);
 
                             this.Close();
                         }
